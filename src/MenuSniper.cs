@@ -54,6 +54,8 @@ public class MenuSniper : MonoBehaviour {
 			bInit = false;
 			return;
 		}
+		// Escape counts only if the menu showed last frame, so the press that left play is not handled twice.
+		bool bShown = bInit;
 		// Runs once per visit to the menu, not every frame; values that change while the menu
 		// stays open are not re-read here.
 		if(bInit == false) {
@@ -170,7 +172,7 @@ public class MenuSniper : MonoBehaviour {
 
 		// Checked outside the button chain, so Escape is handled even in a frame where a button
 		// was hit.
-		if (Input.GetKeyDown(KeyCode.Escape)){
+		if (bShown && Input.GetKeyDown(KeyCode.Escape)){
 			Ads.ads.showAllAds();
 			U3dCallAndroid.showRateGameExit();
 		}

@@ -197,12 +197,18 @@ public class GameTests {
 	}
 
 	[Theory]
-	[InlineData("Play.backTexture")]
-	[InlineData("Escape")]
-	public void BackReturnsToTheMenu(string input) {
+	[InlineData("Play.backTexture", false)]
+	[InlineData("Escape", false)]
+	[InlineData("Escape", true)]
+	public void BackReturnsToTheMenu(string input, bool menuUpdatesLast) {
 		Playing();
 		GameData.gunBullets[2] = 3;
 		Open(GameState.GAMEPLAY);
+		if (menuUpdatesLast) {
+			GameObject menu = GameObject.Find("MenuSniper");
+			Engine.objects.Remove(menu);
+			Engine.objects.Add(menu);
+		}
 		new GameObject("alive") { tag = "Gangsters" };
 		new GameObject("dead") { tag = "GangstersDeath" };
 		Assert.StartsWith("GAMEMENU | MenuSniper.menuObj[0] |", Program.Step(input));
