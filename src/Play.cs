@@ -95,7 +95,6 @@ public class Play : MonoBehaviour {
 		
 		GameData.gameState = GameState.GAMEMENU;
 		switchPage(playObjs, menuObjs);
-		int rr = Random.Range(0,10);
 		Ads.ads.showAllAds();
 		Ads.ads.displayAdmob();
 		

@@ -108,11 +108,6 @@ namespace UnityEngine {
 		public static float Abs(float f) { return Math.Abs(f); }
 	}
 
-	public static class Random {
-		static System.Random random = new System.Random();
-		public static int Range(int min, int max) { return random.Next(min, max); }
-	}
-
 	public static class PlayerPrefs {
 		static Dictionary<string, int> ints = new Dictionary<string, int>();
 		public static int GetInt(string key, int defaultValue) { return ints.TryGetValue(key, out int v) ? v : defaultValue; }
