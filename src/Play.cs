@@ -173,16 +173,16 @@ public class Play : MonoBehaviour {
 		} else if(GameData.hitGuiTexture(hideTexture)) {
 			Player.bHide = !Player.bHide;
 			Messenger.Broadcast("buttonClick");
-			GameObject f = GameObject.Find("_Player");
-			if(f) {
-				f.SendMessage("DoNoHide");
+			GameObject player = GameObject.Find("_Player");
+			if(player) {
+				player.SendMessage("DoNoHide");
 			}
 		} else if(GameData.hitGuiTexture(noHideTexture)) {
 			Player.bHide = !Player.bHide;
 			Messenger.Broadcast("buttonClick");
-			GameObject f = GameObject.Find("_Player");
-			if(f) {
-				f.SendMessage("DoHide");
+			GameObject player = GameObject.Find("_Player");
+			if(player) {
+				player.SendMessage("DoHide");
 			}
 		} else if(GameData.hitGuiTexture(switchTexture)) {
 			if(Player.bGameOver) {
